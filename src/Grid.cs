@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 public class Grid
 {
@@ -139,9 +140,10 @@ public class Grid
 						position.y >= 0 && position.y < size;    
     }
     
+    // Columns (x) split by ';', their cells (y) by ',', 0 for an empty cell.
     public string Serialize()
     {
-        return "data";
+        return string.Join(";", cells.Select(column => string.Join(",", column.Select(tile => tile == null ? 0 : tile.value))));
     }
 
 }
