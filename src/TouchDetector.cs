@@ -24,8 +24,8 @@ public class TouchDetector : MonoBehaviour {
             {
                 lp = touch.position;
 
-                	// At most one move per touch, once it passes 80 pixels. moved resets only on
-                	// Ended, and all touches share fp, lp and moved.
+                	// At most one move per touch, once it passes 80 pixels. moved resets on Ended
+                	// or Canceled, and all touches share fp, lp and moved.
                 	if (!moved)
                 	{
                     	if (IsHorizontal(fp, lp))
@@ -54,7 +54,7 @@ public class TouchDetector : MonoBehaviour {
                 	}
 
             }
-            if (touch.phase == TouchPhase.Ended)
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                moved = false;
             }

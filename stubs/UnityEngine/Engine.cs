@@ -69,7 +69,7 @@ namespace UnityEngine
 
     public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow, Escape, E, T, R }
 
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
