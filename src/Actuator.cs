@@ -213,9 +213,9 @@ public class Actuator : MonoBehaviour {
     public void PlaceEffect(int x, int y) {  
         Vector3 posT = GetBoardPosition(x, y);
         posT = new Vector3(posT.x, posT.y, -1.0f);
-        GameObject placedTile = Instantiate(Resources.Load("Effects/Boom")) as GameObject;
-        placedTile.transform.position = posT;
-        placedTile.SetActive(true);
+        GameObject effect = Instantiate(Resources.Load("Effects/Boom")) as GameObject;
+        effect.transform.position = posT;
+        effect.SetActive(true);
     }
 
     public GameObject PlaceTile(int x, int y, int value, bool ghost) {
@@ -285,11 +285,11 @@ public class Actuator : MonoBehaviour {
 
         // Instance IDs of every object the grid still references; anything else under
         // monstersParent is destroyed.
-        List<int> refenceIds = new List<int>();
+        List<int> referenceIds = new List<int>();
         for(int x = 0; x < grid.size; x++) {
             for(int y = 0; y < grid.size; y++) {
                 if(grid.cells[x][y] != null && grid.cells[x][y].reference != null) {
-                    refenceIds.Add(grid.cells[x][y].reference.GetInstanceID());
+                    referenceIds.Add(grid.cells[x][y].reference.GetInstanceID());
                 }
             }
         }
@@ -302,8 +302,8 @@ public class Actuator : MonoBehaviour {
         foreach(GameObject child in children) {
             int id = child.GetInstanceID();
             bool found = false;
-            foreach(int refenceId in refenceIds) {
-                if(id == refenceId) {
+            foreach(int referenceId in referenceIds) {
+                if(id == referenceId) {
                     found = true;
                     break;
                 }
